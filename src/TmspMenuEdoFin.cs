@@ -35,9 +35,10 @@ namespace WelveMex {
             TmspPersEspecEdoFin lPers = new TmspPersEspecEdoFin(lEspecEdoFin);
             lPers.RecuperarLista();
 
-            // Without saved preferences every specification is shown; this branch appends without
-            // clearing, so calling it twice duplicates items.
+            // Without saved preferences every specification is shown; the list is rebuilt from
+            // scratch, so refreshing twice does not duplicate items.
             if (!ExistePref) {
+                ListaElementosMenu.Clear();
                 foreach (TmspEspecEdoFin lEspec in lEspecEdoFin) {
                     TmspItemMenuEdoFin lItem = new TmspItemMenuEdoFin();
                     lItem.EspecEdoFin = lEspec;

@@ -38,8 +38,7 @@ namespace WelveMex {
         }
 
         private void BorrarArchivosTemporales(string ACarpetaTrabajo) {
-            // The pattern also matches other users whose names start with this user's name.
-            String lPatron = cPrefijoArchivos + DBUser + "*.*";
+            String lPatron = cPrefijoArchivos + DBUser + ".*";
             foreach (String lNombreArchivo2 in Directory.GetFiles(ACarpetaTrabajo, lPatron)) {
                 File.Delete(lNombreArchivo2);
             }
@@ -79,7 +78,7 @@ namespace WelveMex {
             lStartInfo.Arguments = lArgs;
             // Shell execute allows no output redirection; only the exit code reports results.
             lStartInfo.UseShellExecute = true;
-            lStartInfo.FileName = ExePath + @"\" + cNombreEjecutable;
+            lStartInfo.FileName = Path.Combine(ExePath, cNombreEjecutable);
             lStartInfo.WorkingDirectory = WorkingDir;
             
             // The timer starts before the process does, so the timeout also covers process

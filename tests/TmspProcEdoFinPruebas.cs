@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using BrilalinComun;
+using Xunit;
+
+namespace WelveMex.Tests {
+    public class TmspProcEdoFinPruebas : IDisposable {
+        private readonly string FCarpeta = Directory.CreateTempSubdirectory().FullName;
+
+        private TmspProcEdoFin NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin ATipo, string AExePath) {
+            TmspEspecEdoFin lEspec = new TmspEspecEdoFin { Nombre = "Balance general", Contenido = TmspEspecEdoFin.TmspContEdoFin.cntDosPeriodos, Tipo = ATipo };
+            TmspProcEdoFin lProc = new TmspProcEdoFin(null);
+            lProc.DatosGenEdoFin = new TmspDatosGeneracionEdoFin(lEspec);
+            lProc.TimeoutValue = 10000;
+            lProc.ExePath = AExePath;
+            lProc.OutputDirName = FCarpeta;
+            lProc.DBUser = "ANA";
+            return lProc;
+        }
+
+        [Fact]
+        public void BalanceConFechasDeCorteReemplazaSoloLosArchivosDelUsuario() {
+            File.WriteAllText(Path.Combine(FCarpeta, "BufferRepEdoFin_ANA.tmp"), "anterior");
+            File.WriteAllText(Path.Combine(FCarpeta, "BufferRepEdoFin_ANABEL.htm"), "de ANABEL");
+            TmspProcEdoFin lProc = NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin.tpBalance, Path.Combine(TmspBaseDatosPrueba.FRaiz, "stubs"));
+            lProc.DatosGenEdoFin.FechaCorte1 = new DateTime(2026, 5, 31);
+            lProc.DatosGenEdoFin.FechaCorte2 = new DateTime(2025, 5, 31);
+
+            lProc.GenerarReporte();
+
+            string lReporte = File.ReadAllText(lProc.RutaNombreArchivo);
+            Assert.Contains("Balance general", lReporte);
+            Assert.Contains("01/01/2026 a 31/05/2026", lReporte);
+            Assert.Contains("01/01/2025 a 31/05/2025", lReporte);
+            Assert.False(File.Exists(Path.Combine(FCarpeta, "BufferRepEdoFin_ANA.tmp")));
+            Assert.True(File.Exists(Path.Combine(FCarpeta, "BufferRepEdoFin_ANABEL.htm")));
+        }
+
+        [Fact]
+        public void ResultadosUsaFechasExplicitas() {
+            TmspProcEdoFin lProc = NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin.tpResultado, Path.Combine(TmspBaseDatosPrueba.FRaiz, "stubs"));
+            lProc.DatosGenEdoFin.FechaInicial1 = new DateTime(2026, 3, 1);
+            lProc.DatosGenEdoFin.FechaFinal1 = new DateTime(2026, 4, 30);
+            lProc.DatosGenEdoFin.FechaCorte1 = new DateTime(2026, 5, 31);
+
+            lProc.GenerarReporte();
+
+            Assert.Contains("01/03/2026 a 30/04/2026", File.ReadAllText(lProc.RutaNombreArchivo));
+        }
+
+        [Fact]
+        public void PeriodoEnDosEjerciciosDaError() {
+            TmspProcEdoFin lProc = NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin.tpResultado, Path.Combine(TmspBaseDatosPrueba.FRaiz, "stubs"));
+            lProc.DatosGenEdoFin.FechaInicial1 = new DateTime(2025, 12, 1);
+            lProc.DatosGenEdoFin.FechaFinal1 = new DateTime(2026, 1, 31);
+
+            TmspException lError = Assert.Throws<TmspException>(lProc.GenerarReporte);
+
+            Assert.Equal(5, lError.Codigo);
+            Assert.Equal("Las fechas del período deben pertenecer al mismo ejercicio.", lError.Message);
+        }
+
+        [Fact]
+        public void GeneradorQueNoTerminaSeDetiene() {
+            string lExe = Path.Combine(FCarpeta, "LibEdoFin.exe");
+            File.WriteAllText(lExe, "#!/bin/sh\nexec sleep 60\n");
+            File.SetUnixFileMode(lExe, UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+            TmspProcEdoFin lProc = NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin.tpBalance, FCarpeta);
+            lProc.TimeoutValue = 500;
+
+            TmspException lError = Assert.Throws<TmspException>(lProc.GenerarReporte);
+
+            Assert.Equal("Timeout", lError.Message);
+            Assert.Equal(-1, lError.Codigo);
+        }
+
+        public void Dispose() {
+            Directory.Delete(FCarpeta, true);
+        }
+    }
+}

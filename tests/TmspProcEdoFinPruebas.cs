@@ -7,12 +7,12 @@ namespace WelveMex.Tests {
     public class TmspProcEdoFinPruebas : IDisposable {
         private readonly string FCarpeta = Directory.CreateTempSubdirectory().FullName;
 
-        private TmspProcEdoFin NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin ATipo, string AExePath) {
+        private TmspProcEdoFin NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin ATipo, string AExePath = null) {
             TmspEspecEdoFin lEspec = new TmspEspecEdoFin { Nombre = "Balance general", Contenido = TmspEspecEdoFin.TmspContEdoFin.cntDosPeriodos, Tipo = ATipo };
             TmspProcEdoFin lProc = new TmspProcEdoFin(null);
             lProc.DatosGenEdoFin = new TmspDatosGeneracionEdoFin(lEspec);
             lProc.TimeoutValue = 10000;
-            lProc.ExePath = AExePath;
+            lProc.ExePath = AExePath ?? Path.Combine(TmspBaseDatosPrueba.FRaiz, "stubs");
             lProc.OutputDirName = FCarpeta;
             lProc.DBUser = "ANA";
             return lProc;
@@ -22,7 +22,7 @@ namespace WelveMex.Tests {
         public void BalanceConFechasDeCorteReemplazaSoloLosArchivosDelUsuario() {
             File.WriteAllText(Path.Combine(FCarpeta, "BufferRepEdoFin_ANA.tmp"), "anterior");
             File.WriteAllText(Path.Combine(FCarpeta, "BufferRepEdoFin_ANABEL.htm"), "de ANABEL");
-            TmspProcEdoFin lProc = NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin.tpBalance, Path.Combine(TmspBaseDatosPrueba.FRaiz, "stubs"));
+            TmspProcEdoFin lProc = NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin.tpBalance);
             lProc.DatosGenEdoFin.FechaCorte1 = new DateTime(2026, 5, 31);
             lProc.DatosGenEdoFin.FechaCorte2 = new DateTime(2025, 5, 31);
 
@@ -38,7 +38,7 @@ namespace WelveMex.Tests {
 
         [Fact]
         public void ResultadosUsaFechasExplicitas() {
-            TmspProcEdoFin lProc = NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin.tpResultado, Path.Combine(TmspBaseDatosPrueba.FRaiz, "stubs"));
+            TmspProcEdoFin lProc = NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin.tpResultado);
             lProc.DatosGenEdoFin.FechaInicial1 = new DateTime(2026, 3, 1);
             lProc.DatosGenEdoFin.FechaFinal1 = new DateTime(2026, 4, 30);
             lProc.DatosGenEdoFin.FechaCorte1 = new DateTime(2026, 5, 31);
@@ -50,7 +50,7 @@ namespace WelveMex.Tests {
 
         [Fact]
         public void PeriodoEnDosEjerciciosDaError() {
-            TmspProcEdoFin lProc = NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin.tpResultado, Path.Combine(TmspBaseDatosPrueba.FRaiz, "stubs"));
+            TmspProcEdoFin lProc = NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin.tpResultado);
             lProc.DatosGenEdoFin.FechaInicial1 = new DateTime(2025, 12, 1);
             lProc.DatosGenEdoFin.FechaFinal1 = new DateTime(2026, 1, 31);
 

@@ -85,9 +85,14 @@ namespace WelveMex {
             // startup.
             StartTimer();
             FProcess = Process.Start(lStartInfo);
-            // Waits with no limit of its own; only the timer's Kill ends a hung run.
+            // Si el tiempo se cumplió mientras el proceso iniciaba, el timer no tenía proceso que detener.
+            if (FOcurreTimeout) {
+                FProcess.Kill();
+            }
+            // Waits with no limit of its own; only the timeout's Kill ends a hung run.
             FProcess.WaitForExit();
             if (FOcurreTimeout) {
+                FProcess.Dispose();
                 throw new TmspException("Timeout", -1, "");
             }
             else {
@@ -98,6 +103,7 @@ namespace WelveMex {
             // Every non-zero code becomes an exception; unrecognised codes are reported as the
             // generic error.
             int lExitCode = FProcess.ExitCode;
+            FProcess.Dispose();
 
 
             switch (lExitCode) {
@@ -160,7 +166,12 @@ namespace WelveMex {
         private void TimerCallback(object state) {
             StopTimer();            
             FOcurreTimeout = true;
-            FProcess.Kill();
+            try {
+                FProcess?.Kill();
+            }
+            catch (InvalidOperationException) {
+                // El proceso ya terminó y se liberó; si es el de la corrida anterior, GenerarReporte detiene el nuevo.
+            }
         }
 
         public void StartTimer() {

@@ -1,5 +1,7 @@
 using System;
+using System.ComponentModel;
 using System.IO;
+using System.Threading;
 using BrilalinComun;
 using Xunit;
 
@@ -72,6 +74,17 @@ namespace WelveMex.Tests {
 
             Assert.Equal("Timeout", lError.Message);
             Assert.Equal(-1, lError.Codigo);
+        }
+
+        [Fact]
+        public void GeneradorAusenteNoTerminaLaAplicacionAlCumplirseElTiempo() {
+            TmspProcEdoFin lProc = NuevoProceso(TmspEspecEdoFin.TmspTipoEdoFin.tpBalance, FCarpeta);
+            lProc.TimeoutValue = 1;
+
+            Assert.Throws<Win32Exception>(lProc.GenerarReporte);
+            // El timer se cumple sin proceso iniciado; antes eso terminaba el proceso de pruebas.
+            Thread.Sleep(200);
+            GC.KeepAlive(lProc);
         }
 
         public void Dispose() {

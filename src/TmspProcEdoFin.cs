@@ -39,8 +39,8 @@ namespace WelveMex {
 
         private void BorrarArchivosTemporales(string ACarpetaTrabajo) {
             String lPatron = cPrefijoArchivos + DBUser + ".*";
-            foreach (String lNombreArchivo2 in Directory.GetFiles(ACarpetaTrabajo, lPatron)) {
-                File.Delete(lNombreArchivo2);
+            foreach (String lNombreArchivo in Directory.GetFiles(ACarpetaTrabajo, lPatron)) {
+                File.Delete(lNombreArchivo);
             }
         }
 

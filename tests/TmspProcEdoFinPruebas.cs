@@ -58,7 +58,7 @@ namespace WelveMex.Tests {
 
             TmspException lError = Assert.Throws<TmspException>(lProc.GenerarReporte);
 
-            Assert.Equal(5, lError.Codigo);
+            Assert.Equal((int)TmspCommon.TmspErrorGeneracionEdoFin.codFechasNoMismoEjercicio1, lError.Codigo);
             Assert.Equal("Las fechas del período deben pertenecer al mismo ejercicio.", lError.Message);
         }
 
